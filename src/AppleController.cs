@@ -27,8 +27,8 @@ public class AppleController : MonoBehaviour
         transform.GetChild(0).gameObject.SetActive(true);
         transform.GetChild(0).gameObject.GetComponent<Image>().sprite = ans;
 
-        // Each call schedules its own hide, so a second answer within a second can be hidden
-        // early.
+        // A new answer replaces the pending hide, so each stays shown a full second.
+        CancelInvoke("BackPos");
         Invoke("BackPos",1);
     }
     private void BackPos()

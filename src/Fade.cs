@@ -21,7 +21,7 @@ public class Fade : MonoBehaviour
     IEnumerator Color_FadeIn()
     {
         Image fade = GetComponent<Image>();
-        fade.color = new Color(0, 0, float.NaN, 1);
+        fade.color = new Color(0, 0, 0, 1);
 
         // Each step waits 0.1/15 s and lowers alpha by 255/150, so about 151 steps run before
         // alpha drops below zero. That is roughly one second, or longer when frames are slower

@@ -21,8 +21,6 @@ public class PlayerController : MonoBehaviour
         if(start)
         {
             
-            // move uses the speed from the previous frame, because speed is only set below.
-            move = Input.GetAxis("Horizontal") * Time.deltaTime * speed;
             // Shift sprints at speed 10 and drains 0.8 stamina per second, so a full bar lasts
             // 1.25 seconds.
             if (Input.GetKey(KeyCode.LeftShift) && Dush)
@@ -56,6 +54,7 @@ public class PlayerController : MonoBehaviour
 
             }
             Debug.Log(stamina);
+            move = Input.GetAxis("Horizontal") * Time.deltaTime * speed;
 
             transform.position = new Vector3(transform.position.x + move, transform.position.y, transform.position.z);
 

@@ -22,9 +22,8 @@ public class Quest : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // rotation.y is the quaternion component, between -1 and 1, not degrees. So angle ends up
-        // near 0..1 or near 359..360.
-        rot = transform.rotation.y;
+        // The y angle in degrees, 0 up to 360.
+        rot = transform.eulerAngles.y;
         if (rot > 0)
         {
             angle = rot;
