@@ -62,7 +62,7 @@ namespace UnityEngine
             Time.deltaTime = 1 / 60f;
             Each(null);
             Each("Update");
-            click?.Invoke();
+            if (click != null) Call(click, "Invoke"); // logged, not thrown, as Unity's event system does
             foreach (Timer t in timers.Where(t => t.due <= Now).OrderBy(t => t.due).ToList())
                 if (timers.Remove(t) && t.owner != null) t.action();
             List<GameObject> gone = doomed.ToList();

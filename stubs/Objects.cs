@@ -65,7 +65,6 @@ namespace UnityEngine
             return component;
         }
 
-        public T AddComponent<T>() where T : Component, new() => (T)Add(new T());
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public void SetActive(bool value) => activeSelf = value;
 
