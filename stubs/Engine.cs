@@ -76,14 +76,16 @@ namespace UnityEngine
         internal static List<GameObject> Active()
         {
             var found = new List<GameObject>();
-            void Walk(GameObject o)
-            {
-                if (!o.activeSelf) return;
-                found.Add(o);
-                foreach (Transform child in o.transform.children) Walk(child.gameObject);
-            }
-            roots.ToList().ForEach(Walk);
+            roots.ToList().ForEach(o => Walk(o, found, true));
             return found;
+        }
+
+        /// <summary>Adds the object and its children, depth first; with activeOnly, none under an inactive one.</summary>
+        static void Walk(GameObject o, List<GameObject> found, bool activeOnly)
+        {
+            if (activeOnly && !o.activeSelf) return;
+            found.Add(o);
+            foreach (Transform child in o.transform.children) Walk(child.gameObject, found, activeOnly);
         }
 
         /// <summary>Each running behaviour gets Start the first time, then the named message.</summary>
@@ -166,12 +168,7 @@ namespace UnityEngine
         static void Remove(List<GameObject> gone)
         {
             var all = new List<GameObject>();
-            void Walk(GameObject o)
-            {
-                all.Add(o);
-                foreach (Transform child in o.transform.children) Walk(child.gameObject);
-            }
-            gone.Where(o => !o.destroyed).ToList().ForEach(Walk);
+            gone.Where(o => !o.destroyed).ToList().ForEach(o => Walk(o, all, false));
             List<GameObject> running = all.Where(o => o.Running).ToList();
             foreach (GameObject o in gone)
                 if (o.transform.parent == null) roots.Remove(o); else o.transform.parent.children.Remove(o.transform);
