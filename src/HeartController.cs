@@ -25,6 +25,10 @@ public class HeartController : MonoBehaviour
 
     public void Damage()
     {
+        if (life < 0)
+        {
+            return;
+        }
         this.transform.GetChild(life).gameObject.SetActive(false);
         life--;
     }
