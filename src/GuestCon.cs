@@ -112,7 +112,7 @@ public class GuestCon : MonoBehaviour
             // reaches -10.
             if(this.transform.position.x > -10)
             { 
-            float pos = this.transform.position.x - 2 * 10;
+            float pos = this.transform.position.x - 2 * moveSpeed;
 
             GetComponent<RectTransform>().position = new Vector3(pos, this.transform.position.y, this.transform.position.z);
             }
