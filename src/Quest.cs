@@ -10,12 +10,12 @@ public class Quest : MonoBehaviour
     private bool spin = false;
     private bool half = false;
     private bool start = true;
-    private Transform player;
+    private Transform picture;
     private Quaternion q;
     // Start is called before the first frame update
     void Start()
     {
-        player = GetComponent<Transform>();
+        picture = GetComponent<Transform>();
         Spin();
     }
 
@@ -82,15 +82,15 @@ public class Quest : MonoBehaviour
     {
         yield return new WaitForSeconds(1f);
         rotY = 180;
-        player.Rotate(0, rotY, 0);
+        picture.Rotate(0, rotY, 0);
         yield return new WaitForSeconds(2f);
 
-        player.Rotate(0, rotY, 0);
+        picture.Rotate(0, rotY, 0);
         yield return new WaitForSeconds(3f);
 
-        player.Rotate(0, rotY, 0);
+        picture.Rotate(0, rotY, 0);
         yield return new WaitForSeconds(0.5f);
-        player.Rotate(0, rotY, 0);
+        picture.Rotate(0, rotY, 0);
         rotY = 0;
         yield return new WaitForSeconds(1f);
         half = false;
