@@ -6,7 +6,7 @@ public class QuestionItem : MonoBehaviour
     public Sprite[] thisImage = new Sprite[4];
     Image image;
     public bool[] pattern = new bool[4];
-    private float org = 0;
+    private float progress = 0;
     private float rotY = 0;
     
     // Start is called before the first frame update
@@ -32,15 +32,15 @@ public class QuestionItem : MonoBehaviour
         // The effects are: start black and brighten, fill in, fade in, or start edge-on and spin.
         if (pattern[0])
         {
-            image.color = new Color(org, org, org, 1);
+            image.color = new Color(progress, progress, progress, 1);
         }
         if (pattern[1])
         {
-            image.fillAmount = org;
+            image.fillAmount = progress;
         }
         if (pattern[2])
         {
-            image.color = new Color(org, org, org, org);
+            image.color = new Color(progress, progress, progress, progress);
         }
         if (pattern[3])
         {
@@ -53,23 +53,23 @@ public class QuestionItem : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (pattern[0] && org <1)
+        if (pattern[0] && progress <1)
         {
             // Brightening at 0.3 per second takes about 3.3 seconds. Filling and fading at 0.2
             // take 5.
-            org += 0.3f * Time.deltaTime;
-            image.color = new Color(org, org, org, 1);
+            progress += 0.3f * Time.deltaTime;
+            image.color = new Color(progress, progress, progress, 1);
 
         }
-        if (pattern[1] && org < 1)
+        if (pattern[1] && progress < 1)
         {
-            org += 0.2f * Time.deltaTime;
-            image.fillAmount = org;
+            progress += 0.2f * Time.deltaTime;
+            image.fillAmount = progress;
         }
-        if (pattern[2] && org < 1)
+        if (pattern[2] && progress < 1)
         {
-            org += 0.2f * Time.deltaTime;
-            image.color = new Color(1, 1, 1, org);
+            progress += 0.2f * Time.deltaTime;
+            image.color = new Color(1, 1, 1, progress);
         }
         if (pattern[3])
         {
